@@ -266,9 +266,9 @@ namespace Fleece
 					tmpBoolData1 = GetBoolData(arg1);
 					if (tmpBoolData1 != null)
 					{
-						// A bool copied from another variable ignores negateArg1, while the
-						// literal branch applies it.
-						tmpBoolData0.data = tmpBoolData1.data;
+						// A bool copied from another variable applies negateArg1, as the literal
+						// branch does.
+						tmpBoolData0.data = (tmpBoolData1.data != negateArg1);
 					}
 					else debugStringValue = "[VARIABLE 1 NAMED '" + arg1 + "' NOT FOUND]";
 				}
