@@ -26,7 +26,7 @@ public class Show
 		return g.AddComponent<T>();
 	}
 
-	static GameObject Hidden(string name, GameObject parent = null)
+	public static GameObject Hidden(string name, GameObject parent = null)
 	{
 		GameObject g = new GameObject(name);
 		g.SetActive(false);

@@ -68,8 +68,7 @@ public class DialogueTests
 		machine.textBoxSwitcher.hunterBox = new Sprite();
 		machine.stm = Host.Add<SuperTextMesh>();
 		machine.cameraAnimation = Host.Add<PostProcessingAnimations>(null, false);
-		machine.finalGameScreen = new GameObject("Final Screen");
-		machine.finalGameScreen.SetActive(false);
+		machine.finalGameScreen = Show.Hidden("Final Screen");
 		machine.timerScript = timer;
 		machine.optionScript = Host.Add<GlobalOptions>();
 		machine.playerControls = player;

@@ -86,6 +86,15 @@ public class GameTests
 		return (setup, words, checker, enemy, show);
 	}
 
+	static void Type(TyperEnemyScript words, int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			words.CheckWord(words.word);
+			EngineLoop.Step();
+		}
+	}
+
 	[Fact]
 	public void TypingRaceCountsWordsAndFinishesAtItsNumber()
 	{
@@ -111,11 +120,7 @@ public class GameTests
 		Assert.Equal(0, enemy.wordsSpelt);
 		Assert.Equal("0", enemy.vacuumTubes.text);
 
-		for (int i = 0; i < 3; i++)
-		{
-			words.CheckWord(words.word);
-			EngineLoop.Step();
-		}
+		Type(words, 3);
 		Assert.False(checker.enabled);
 		Assert.False(enemy.enabled);
 		EngineLoop.Run(0.1f);
@@ -129,13 +134,9 @@ public class GameTests
 	{
 		var (setup, words, checker, enemy, show) = TypingRace(true);
 		enemy.enabled = false;
-		for (int i = 0; i < 4; i++)
-		{
-			words.CheckWord(words.word);
-			EngineLoop.Step();
-		}
+		Type(words, 4);
 		Assert.True(checker.enabled);
-		words.CheckWord(words.word);
+		Type(words, 1);
 		EngineLoop.Run(0.1f);
 		Assert.True(show.cutscene.typingGameDone);
 	}

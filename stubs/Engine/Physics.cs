@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics (colliders, raycasts, rigidbodies) and its nav agent. Contacts are
 // the host's to deliver with SendMessage("OnTriggerEnter", collider) and the like; a raycast
-// crosses collider bounds round their position; bodies and agents move in EngineLoop.Step. Not
-// the Unity engine.
+// crosses collider bounds round their position; bodies and agents move in EngineLoop.Step.
+// Not the Unity engine.
 using System;
 using System.Linq;
 
@@ -56,7 +56,7 @@ namespace UnityEngine
 		internal override bool Cross(Ray ray, out float distance)
 		{
 			Vector3 min = transform.position + center - size * 0.5f, max = transform.position + center + size * 0.5f;
-			float near = 0f, far = Mathf.Infinity;
+			float near = -Mathf.Infinity, far = Mathf.Infinity;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 			for (int i = 0; i < 3; i++)
@@ -70,8 +70,9 @@ namespace UnityEngine
 				near = Math.Max(near, Math.Min(t1, t2));
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
+			// As in Unity, a ray that starts inside the box does not hit it.
 			distance = near;
-			return near <= far;
+			return near >= 0f && near <= far;
 		}
 	}
 
@@ -85,8 +86,8 @@ namespace UnityEngine
 			Vector3 toCentre = transform.position + center - ray.origin;
 			float along = Vector3.Dot(toCentre, ray.direction);
 			float missSquared = toCentre.sqrMagnitude - along * along;
-			distance = Math.Max(0f, along - Mathf.Sqrt(Math.Max(0f, radius * radius - missSquared)));
-			return missSquared <= radius * radius && along + radius >= 0f;
+			distance = along - Mathf.Sqrt(Math.Max(0f, radius * radius - missSquared));
+			return missSquared <= radius * radius && distance >= 0f;
 		}
 	}
 
