@@ -212,7 +212,7 @@ public class DemonFightTests
 		Assert.True(setup.playerControls.playerCanMove);
 		Assert.Equal(5f, drill.eyeHealth);
 		Assert.False(eye.activeSelf);
-		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Blood(Clone)"));
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "Blood(Clone)");
 
 		EngineLoop.Run(2.1f);
 		Assert.True(first == null);
