@@ -168,12 +168,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner)) co.done = true;
-			coroutines.RemoveAll(c => c.done);
-		}
-
 		private static void Advance(Coroutine co)
 		{
 			co.waitFor = null;

@@ -173,7 +173,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		internal bool started;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 
 		internal override Component CloneTo(GameObject copy)
 		{
@@ -186,7 +185,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 	}
 
 	public class ScriptableObject : Object
@@ -216,7 +214,6 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public Vector3 point;
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration }
 
 	public static class Physics
 	{
@@ -44,7 +44,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual bool Cross(Ray ray, out float distance) { distance = 0f; return false; }
 	}
 
@@ -91,11 +90,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider2D : Component
-	{
-		public bool enabled = true;
-		public bool isTrigger;
-	}
+	public class Collider2D : Component { }
 
 	public class BoxCollider2D : Collider2D { }
 
@@ -108,13 +103,7 @@ namespace UnityEngine
 		/// <summary>Changes the velocity as the force would over this step.</summary>
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.deltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
+			velocity += (mode == ForceMode.Force ? force / mass : force) * Time.deltaTime;
 		}
 	}
 
