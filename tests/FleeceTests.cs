@@ -85,12 +85,12 @@ public class FleeceTests
 	{
 		Host.Reset();
 		Host.Variables();
-		Story story = Host.Story(Host.P(1, "a{add $nope 1}b{add $gold x}c{add gold 1}d{get $nope}e{set $gold < 3}f{if $gold ~ 3}g{coin x}h{set $open to maybe}"));
+		Story story = Host.Story(Host.P(1, "a{add $nope 1}b{add $gold x}c{add gold 1}d{get $nope}e{set $gold < 3}f{if $gold ~ 3}g{coin x}h{set $open to maybe}i{if gold}"));
 
-		Assert.Equal("abcdefFalsegh", new Drawstring().Begin(story.Find(1)));
+		Assert.Equal("abcdefFalseghi", new Drawstring().Begin(story.Find(1)));
 		Assert.Equal(new[] { "[ARG0 IS NOT A KNOWN VARIABLE]", "[ARG1 IS NOT AN INTEGER]", "[ARG0 IS NOT A VARIABLE]",
 			"[VARIABLE NAMED 'nope' NOT FOUND]", "[INVALID OPERATOR]", "[INVALID OPERATOR]", "[INVALID AMOUNT OF ARGUMENTS]",
-			"[VARIABLE 1 'maybe' IS NOT A BOOLEAN]" }, Debug.messages);
+			"[VARIABLE 1 'maybe' IS NOT A BOOLEAN]", "[ARG0 IS NOT A VARIABLE]" }, Debug.messages);
 	}
 
 	[Fact]

@@ -52,9 +52,12 @@ namespace Fleece
 					break;
 				case "if":
 					// A lone variable is tested for being true.
-					if (args.Length == 1 && CheckArguments(args, 1))
+					if (args.Length == 1)
 					{
-						commandInsertString = Evaluate(VariableName(args[0]), IsNegatedVariable(args[0]), Operator.Equal, "True", false, false).ToString();
+						if (CheckArguments(args, 1))
+						{
+							commandInsertString = Evaluate(VariableName(args[0]), IsNegatedVariable(args[0]), Operator.Equal, "True", false, false).ToString();
+						}
 					}
 					else if (CheckArguments(args, 3))
 					{
