@@ -117,7 +117,8 @@ namespace UnityEngine
 		internal static void Register(GameObject g) { g.inScene = true; objects.Add(g); }
 		internal static void Unregister(GameObject g) { g.inScene = false; objects.Remove(g); }
 
-		private static IEnumerable<Component> Components() { return objects.ToList().SelectMany(g => g.components.ToList()); }
+		// Every caller takes a snapshot with ToList before it runs scripts that may change the scene.
+		private static IEnumerable<Component> Components() { return objects.SelectMany(g => g.components); }
 		private static IEnumerable<Behaviour> Behaviours() { return Components().OfType<Behaviour>(); }
 
 		private static bool Live(Component c)

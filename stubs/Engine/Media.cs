@@ -119,13 +119,8 @@ namespace UnityEngine
 		/// <summary>A real folder for saved data, made on first use.</summary>
 		public static string persistentDataPath
 		{
-			get
-			{
-				if (dataPath == null) dataPath = Path.Combine(Path.GetTempPath(), "unity-standin-data");
-				Directory.CreateDirectory(dataPath);
-				return dataPath;
-			}
-			set { dataPath = value; }
+			get { return dataPath ?? (persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin-data")); }
+			set { dataPath = Directory.CreateDirectory(value).FullName; }
 		}
 	}
 

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
 			hitInfo = new RaycastHit { distance = Mathf.Infinity };
-			foreach (Collider c in EngineLoop.objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()))
+			foreach (Collider c in EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()))
 			{
 				if (c.enabled && c.Cross(ray, out float distance) && distance <= maxDistance && distance < hitInfo.distance)
 				{
