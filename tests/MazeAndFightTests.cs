@@ -56,13 +56,27 @@ public class MazeAndFightTests
 		Host.Touch(hand, traps[1].GetComponent<SphereCollider>());
 		Assert.Equal(3, hand.health);
 
-		// A ring counts once, however often it is touched.
-		Host.Touch(hand, rings[0].GetComponent<BoxCollider>());
-		Host.Touch(hand, rings[0].GetComponent<BoxCollider>());
-		Host.Touch(hand, rings[1].GetComponent<BoxCollider>());
-		EngineLoop.Step();
-		Assert.False(show.cutscene.plantGameDone);
-		Host.Touch(hand, rings[2].GetComponent<BoxCollider>());
+		// The hand moves on by itself, and the axes steer it across.
+		Vector3 start = hand.transform.position;
+		Input.SetAxis("Horizontal", 1);
+		Input.SetAxis("Vertical", -1);
+		EngineLoop.Run(0.5f);
+		Input.SetAxis("Horizontal", 0);
+		Input.SetAxis("Vertical", 0);
+		Vector3 moved = hand.transform.position - start;
+		Assert.InRange(moved.z, 2.4f, 2.7f);
+		Assert.InRange(moved.x, 2.4f, 2.7f);
+		Assert.InRange(moved.y, -2.7f, -2.4f);
+
+		// Each ring's contact comes where the hand reaches it, and counts once however often.
+		foreach (GameObject ring in rings.OrderBy(r => r.transform.position.z))
+		{
+			for (int frame = 0; frame < 1000 && hand.transform.position.z < ring.transform.position.z; frame++) EngineLoop.Step();
+			Assert.False(show.cutscene.plantGameDone);
+			Assert.InRange(Vector3.Distance(hand.transform.position, ring.transform.position), 0f, maze.ringRadius);
+			Host.Touch(hand, ring.GetComponent<BoxCollider>());
+			Host.Touch(hand, ring.GetComponent<BoxCollider>());
+		}
 		EngineLoop.Run(0.1f);
 		Assert.True(show.cutscene.plantGameDone);
 		Assert.False(show.cutscene.brambleZoneArea.activeSelf);
