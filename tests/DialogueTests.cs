@@ -145,11 +145,18 @@ public class DialogueTests
 		Host.Reset();
 		DialogueTest stepper = Host.Add<DialogueTest>();
 		stepper.stm = Host.Add<SuperTextMesh>();
-		stepper.jumper = Host.Line("First\nSecond");
+		// Filled as the engine fills a story asset, with no call to Join: its links still lead on.
+		Story saved = ScriptableObject.CreateInstance<Story>();
+		saved.passages.AddRange(new[] { Host.P(1, "First\nSecond", (2, "")), Host.P(2, "Third") });
+		Story story = ScriptableObject.CreateInstance<Story>();
+		JsonUtility.FromJsonOverwrite(JsonUtility.ToJson(saved), story);
+		stepper.jumper = new Jumper { story = story, passageId = 1 };
 		EngineLoop.Step();
 		Assert.Equal("First", stepper.stm.text);
 		Host.Tap("Examine");
 		Assert.Equal("Second", stepper.stm.text);
+		Host.Tap("Examine");
+		Assert.Equal("Third", stepper.stm.text);
 	}
 
 	[Fact]

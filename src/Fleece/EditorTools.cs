@@ -20,8 +20,6 @@ namespace Fleece
 		{
 #if UNITY_EDITOR
 			JsonUtility.FromJsonOverwrite(json.text, loadThis);
-			// A loaded story's links and folders are joined again.
-			if (loadThis is Story story) story.Join();
 #endif
 		}
 		public static TextAsset NewJSON(Story story)

@@ -5,7 +5,7 @@ namespace Fleece
 {
 	/// <summary>A story: its passages and the folders that sort them.</summary>
 	[CreateAssetMenu(fileName = "Fleece Story", menuName = "Fleece/Story", order = 0)]
-	public class Story : ScriptableObject
+	public class Story : ScriptableObject, ISerializationCallbackReceiver
 	{
 		private static Settings _settings;
 		/// <summary>The settings in force. When the program has set none, the plainest are made on first use.</summary>
@@ -64,6 +64,16 @@ namespace Fleece
 				folder.Rebuild(this);
 				folder.SetFullName(this);
 			}
+		}
+
+		public void OnBeforeSerialize()
+		{
+		}
+
+		/// <summary>The links and folders are not serialized, so a story the engine loads is joined here.</summary>
+		public void OnAfterDeserialize()
+		{
+			Join();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's JsonUtility, handing on to Newtonsoft.Json: public fields only, fields
-// marked [NonSerialized] skipped, an existing object overwritten in place. Not the Unity engine.
+// marked [NonSerialized] skipped, an existing object overwritten in place and then told through
+// ISerializationCallbackReceiver. Not the Unity engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +11,12 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
+	public interface ISerializationCallbackReceiver
+	{
+		void OnBeforeSerialize();
+		void OnAfterDeserialize();
+	}
+
 	public static class JsonUtility
 	{
 		private static readonly JsonSerializerSettings settings = new JsonSerializerSettings
@@ -26,6 +33,8 @@ namespace UnityEngine
 		public static void FromJsonOverwrite(string json, object objectToOverwrite)
 		{
 			JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+			// As Unity's serializer does, an object that rebuilds what it does not serialize is told.
+			if (objectToOverwrite is ISerializationCallbackReceiver receiver) receiver.OnAfterDeserialize();
 		}
 
 		private sealed class FieldsOnly : DefaultContractResolver
