@@ -37,6 +37,7 @@ public class FleeceTests
 		// A restore replays the lines without running their commands again.
 		int gold = parser.GetIntData("gold").data;
 		Assert.Equal("Line two", drawstring.Restore(story.Find(1), 1));
+		Assert.Equal(1, drawstring.timesContinued);
 		Assert.Equal(gold, parser.GetIntData("gold").data);
 
 		drawstring.RunCommandEvent += (command, args, p, passage) =>

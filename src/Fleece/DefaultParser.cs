@@ -82,9 +82,9 @@ namespace Fleece
 				return;
 			}
 			
-			// With 4 links the chance is 1/4. No passage gives a NullReferenceException, and zero
-			// links gives 1/0 = infinity, so the result is always "True".
-			commandInsertString = ((UnityEngine.Random.value < (1f / (float)myPassage.links.Count)) ? "True" : "False");
+			// With 4 links the chance is 1/4. No passage gives "False", and zero links gives
+			// 1/0 = infinity, so the result is always "True".
+			commandInsertString = ((myPassage != null && UnityEngine.Random.value < (1f / (float)myPassage.links.Count)) ? "True" : "False");
 		}
 		private void Coin(string[] args)
 		{

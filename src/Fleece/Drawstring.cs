@@ -147,12 +147,15 @@ namespace Fleece
 		{
 			Begin(oldPassage);
 			// Replays run with execute false, so commands are not applied again; with
-			// oldTimesContinued 3, the loop runs twice and one more Continue follows.
+			// oldTimesContinued 3, the loop runs twice and one more Continue follows. Each replay
+			// counts as a Continue, so a later save records the restored progress.
 			for (int i = 0; i < oldTimesContinued - 1; i++)
 			{
+				_timesContinued += 1;
 				Continue(false);
 			}
 
+			_timesContinued += 1;
 			return Continue(false);
 		}
 

@@ -84,11 +84,10 @@ namespace Fleece
 			folderId = parentFolderId;
 			SetFullName(story);
 			Rebuild(story);
-			// Only direct children are renamed here; deeper descendants keep their old full names
-			// until their own SetFullName runs.
+			// Each child is set again under this folder, so its own children are renamed too.
 			for (int i = 0; i < folders.Count; i++)
 			{
-				folders[i].SetFullName(story);
+				folders[i].SetFolder(story, id);
 			}
 		}
 
