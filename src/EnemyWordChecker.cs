@@ -39,7 +39,7 @@ public class EnemyWordChecker : MonoBehaviour
     void Start()
     {
         //Store Words
-        levelOneWords = LevelOne.text.Split('\n');
+        levelOneWords = LevelOne.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
         //Set the first word to spell
         NewEnemyWord();

@@ -46,7 +46,7 @@ public class GetHighScoreTable : MonoBehaviour {
 			// arrays of those, so a score file naming any other type throws
 			// SerializationException.
 			bf.Binder = new ScoresBinder();
-			FileStream file = File.Open(Application.persistentDataPath + "/" + mode +".sav", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/" + mode +".sav", FileMode.Open);
 			// When no save file exists, savedScores keeps whatever it already held; it is static,
 			// so a table loaded by an earlier instance carries over.
 			savedScores = (ScoresSerializable)bf.Deserialize(file);

@@ -32,8 +32,9 @@ public class PasswordAngelNav : MonoBehaviour
     //Send the Angel to new destinations
     void OnTriggerEnter(Collider other)
     {
-        // Keeps re-rolling until the pick differs from the destination just reached.
-        while (other.gameObject == currentDestination)
+        // Keeps re-rolling until the pick differs from the destination just reached; a lone
+        // destination stays picked.
+        while (other.gameObject == currentDestination && destinations.Length > 1)
         {
             currentDestination = destinations[Random.Range(0, destinations.Length)];
             agent.SetDestination(currentDestination.transform.position);

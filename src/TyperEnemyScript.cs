@@ -45,7 +45,7 @@ public class TyperEnemyScript : MonoBehaviour
         //Separate the file into lines.
         if (constructedList == false)
         {
-            wordList = enemyWords.text.Split('\n');
+            wordList = enemyWords.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         }
 
         //Randomly select a word from the list

@@ -59,7 +59,7 @@ public class GameTests
 		starter.playerInputField.interactable = false;
 		TyperEnemyScript words = starter.gameObject.AddComponent<TyperEnemyScript>();
 		words.stm = world.AddComponent<SuperTextMesh>();
-		words.enemyWords = new TextAsset("cat\ndog\nemu");
+		words.enemyWords = new TextAsset("cat\r\ndog\r\nemu\r\n");
 		words.inputField = starter.playerInputField;
 		EnemyWordChecker enemy = starter.enemyWordScript = Host.Add<EnemyWordChecker>();
 		enemy.enabled = false;
@@ -67,7 +67,7 @@ public class GameTests
 		enemy.inputField = enemy.gameObject.AddComponent<InputField>();
 		enemy.enemyBoxAnimation = enemy.gameObject.AddComponent<Animator>();
 		enemy.vacuumTubes = new GameObject("Tubes").AddComponent<SuperTextMesh>();
-		enemy.LevelOne = new TextAsset("ab");
+		enemy.LevelOne = new TextAsset("ab\r\n");
 		WordChecker checker = starter.wordCheckScript = setup.typeGameController = world.AddComponent<WordChecker>();
 		checker.enabled = false;
 		checker.wordGiver = words;
@@ -103,6 +103,8 @@ public class GameTests
 		Assert.False(show.cutscene.mainPlayerCamera.enabled);
 		Assert.Contains(words.word, new[] { "cat", "dog", "emu" });
 		Assert.Equal(words.word, words.stm.text);
+		// Word lists with Windows line endings and a final newline give clean words.
+		Assert.Equal("ab", enemy.currentWord);
 
 		// Wrong or partial words don't count.
 		words.CheckWord("xyz");

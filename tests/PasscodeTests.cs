@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -147,6 +148,10 @@ public class PasscodeTests
 		Assert.InRange(Vector3.Distance(nav.transform.position, Vector3.zero), 3.4f, 3.7f);
 		Host.Touch(nav, first.GetComponent<BoxCollider>());
 		Assert.NotSame(first, nav.currentDestination);
+		// With a single destination the angel stays on it instead of re-rolling forever.
+		nav.destinations = new[] { first };
+		nav.currentDestination = first;
+		Assert.True(Task.Run(() => Host.Touch(nav, first.GetComponent<BoxCollider>())).Wait(2000));
 
 		Host.Touch(chase, player);
 		EngineLoop.Run(1f);
