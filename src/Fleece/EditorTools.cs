@@ -31,41 +31,41 @@ namespace Fleece
 #endif
 		}
 
-		public static string FixCSVString(string o)
+		public static string FixCSVString(string text)
 		{
 			// Quoting is needed only for a newline, a carriage return, a quote or a comma; for
 			// example a"b becomes "a""b".
-			if (o.Contains("\n") || o.Contains("\r") || o.Contains("\"") || o.Contains(","))
+			if (text.Contains("\n") || text.Contains("\r") || text.Contains("\"") || text.Contains(","))
 			{
-				o = o.Replace("\"", "\"\"");
-				o = o.Insert(0, "\"");
-				o = o.Insert(o.Length, "\"");
+				text = text.Replace("\"", "\"\"");
+				text = text.Insert(0, "\"");
+				text = text.Insert(text.Length, "\"");
 			}
-			return o;
+			return text;
 		}
-		public static string UnfixCSVString(string o)
+		public static string UnfixCSVString(string text)
 		{
 			// Length over 2 means the string "" stays as it is instead of becoming empty.
-			if (o.Length > 2 && o[0] == '"' && o[o.Length - 1] == '"')
+			if (text.Length > 2 && text[0] == '"' && text[text.Length - 1] == '"')
 			{
-				o = o.Substring(1, o.Length - 2);
-				o = o.Replace("\"\"", "\"");
+				text = text.Substring(1, text.Length - 2);
+				text = text.Replace("\"\"", "\"");
 			}
-			return o;
+			return text;
 		}
-		public static string[] SplitIgnoreQuotes(string o, char split)
+		public static string[] SplitIgnoreQuotes(string text, char split)
 		{
 			List<string> items = new List<string>();
 			// Commas inside quotes do not split. A trailing empty field after a final separator is
 			// dropped, because splitIndex equals the length.
 			bool beginQuote = true;
 			int splitIndex = 0;
-			for (int i = 0; i < o.Length; i++)
+			for (int i = 0; i < text.Length; i++)
 			{
-				if (o[i] == '"') beginQuote = !beginQuote;
-				else if (beginQuote) { if (o[i] == split) { items.Add(UnfixCSVString(o.Substring(splitIndex, i - splitIndex))); splitIndex = i + 1; } }
+				if (text[i] == '"') beginQuote = !beginQuote;
+				else if (beginQuote) { if (text[i] == split) { items.Add(UnfixCSVString(text.Substring(splitIndex, i - splitIndex))); splitIndex = i + 1; } }
 			}
-			if (splitIndex < o.Length) items.Add(UnfixCSVString(o.Substring(splitIndex)));
+			if (splitIndex < text.Length) items.Add(UnfixCSVString(text.Substring(splitIndex)));
 			return items.ToArray();
 		}
 
