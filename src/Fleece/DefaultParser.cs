@@ -84,7 +84,7 @@ namespace Fleece
 			
 			// With 4 links the chance is 1/4. No passage gives "False", and zero links gives
 			// 1/0 = infinity, so the result is always "True".
-			commandInsertString = ((myPassage != null && UnityEngine.Random.value < (1f / (float)myPassage.links.Count)) ? "True" : "False");
+			commandInsertString = ((myPassage != null && UnityEngine.Random.value < (1f / myPassage.links.Count)) ? "True" : "False");
 		}
 		private void Coin(string[] args)
 		{
